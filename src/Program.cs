@@ -1,0 +1,19 @@
+using System;
+
+namespace ConsoleApplication2
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            
+            var game = new Game();
+
+
+            // Keeps the console window open after the session ends.
+            Console.ReadKey();
+
+
+        }
+    }
+}
