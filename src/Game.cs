@@ -33,11 +33,12 @@ namespace ConsoleApplication2
                     gameAlgorithm();
                 }
                 Console.WriteLine("\nCzy chcesz zagrać jeszcze raz? Y/N");
-                input = char.Parse(Console.ReadLine());
+                // Any answer that is not one character leaves input as '\0', which ends the session.
+                char.TryParse(Console.ReadLine(), out input);
                 if (input == 'Y')
                 {
                     Console.WriteLine("\nCzy zmienić graczy? Y/N");
-                    char input2 = char.Parse(Console.ReadLine());
+                    char.TryParse(Console.ReadLine(), out char input2);
                     if (input2 == 'Y')
                     {
                         // Clearing first matters because createPlayers appends; without it, the
