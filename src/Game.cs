@@ -333,7 +333,7 @@ namespace ConsoleApplication2
 
                 // This is the starting value, used whenever no candidate below lands on a multiple
                 // of 4.
-                int correctNumber = currentResult + randomNumber.Next(1,3);
+                int correctNumber = currentResult + randomNumber.Next(1,4);
 
             // Above 15, the computer picks the total that is a multiple of 4 if one is reachable.
             // For example, 17 becomes 20. If the current total is already a multiple of 4, nothing
