@@ -156,7 +156,7 @@ namespace ConsoleApplication2
                 int input1 = 0;
                 bool check = false;
                 // Any human count from 0 to 4 is accepted here.
-                while (input < 0 || input > 4)
+                while (input < 0 || input > MAXPLAYERS)
                 { 
 
                     Console.WriteLine("Minimum 1 gracz, max. {0} graczy ", MAXPLAYERS);
@@ -165,7 +165,7 @@ namespace ConsoleApplication2
 
                 // With 4 humans the table is full, so no computer prompt is shown and the computer
                 // count stays 0.
-                if (input < 4)
+                if (input < MAXPLAYERS)
                 {
                     check = true;
                 }
