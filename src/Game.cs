@@ -75,7 +75,7 @@ namespace ConsoleApplication2
             }
             currentResult = currentNumber;
            
-            Console.WriteLine("{0} podaje liczbę {1}", currentPlayer.Name, currentNumber, currentResult);
+            Console.WriteLine("{0} podaje liczbę {1}", currentPlayer.Name, currentNumber);
 
             // When the total reaches 33, the turn is not passed on, so currentPlayer stays the one
             // who hit 33 and endGame treats them as the loser.
@@ -154,7 +154,6 @@ namespace ConsoleApplication2
          
                 var input = -1;
                 int input1 = 0;
-                bool check = false;
                 // Any human count from 0 to 4 is accepted here.
                 while (input < 0 || input > MAXPLAYERS)
                 { 
@@ -166,11 +165,6 @@ namespace ConsoleApplication2
                 // With 4 humans the table is full, so no computer prompt is shown and the computer
                 // count stays 0.
                 if (input < MAXPLAYERS)
-                {
-                    check = true;
-                }
-
-                if (check)
                 {
                     Console.WriteLine("Proszę podać ilość graczy komputera. Minimalna ilość wszystkich graczy to 2. Maksymalna to {0}", MAXPLAYERS);
                     
@@ -212,15 +206,13 @@ namespace ConsoleApplication2
 
                 Console.WriteLine("Podaj imię gracza {0}", i + 1);
                  playerName = Console.ReadLine();
-                Player hPlayer = new Player(playerName);
-                players.Add(hPlayer);
+                players.Add(new Player(playerName));
                
             }
 
             for(int i=0;i<cPlayers;i++)
             {
-                var cPlayer = new ComputerPlayer(i + 1);
-                players.Add(cPlayer);
+                players.Add(new ComputerPlayer(i + 1));
             }
 
 

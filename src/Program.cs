@@ -7,7 +7,7 @@ namespace ConsoleApplication2
         static void Main(string[] args)
         {
             
-            var game = new Game();
+            new Game();
 
 
             // Keeps the console window open after the session ends.
