@@ -152,31 +152,31 @@ namespace ConsoleApplication2
         {
             Console.WriteLine("Gra obsługuje max. {0} graczy. \n Proszę podać ilość graczy użytkowników:", MAXPLAYERS);
          
-                var input = -1;
-                int input1 = 0;
+                var hPlayers = -1;
+                int cPlayers = 0;
                 // Any human count from 0 to 4 is accepted here.
-                while (input < 0 || input > MAXPLAYERS)
+                while (hPlayers < 0 || hPlayers > MAXPLAYERS)
                 { 
 
                     Console.WriteLine("Minimum 1 gracz, max. {0} graczy ", MAXPLAYERS);
-                    input = CheckNumbers.Check(Console.ReadLine());
+                    hPlayers = CheckNumbers.Check(Console.ReadLine());
                 }
 
                 // With 4 humans the table is full, so no computer prompt is shown and the computer
                 // count stays 0.
-                if (input < MAXPLAYERS)
+                if (hPlayers < MAXPLAYERS)
                 {
                     Console.WriteLine("Proszę podać ilość graczy komputera. Minimalna ilość wszystkich graczy to 2. Maksymalna to {0}", MAXPLAYERS);
                     
                     do
                     {
-                        if(input1 + input < 2)
+                        if(cPlayers + hPlayers < 2)
                         {
-                            Console.WriteLine("Minimalna ilość graczy komputera w tym wypadku to {0}. Maksymalna to {1}", 2 - input,MAXPLAYERS-input);
+                            Console.WriteLine("Minimalna ilość graczy komputera w tym wypadku to {0}. Maksymalna to {1}", 2 - hPlayers,MAXPLAYERS-hPlayers);
                         }
-                        input1 = CheckNumbers.Check(Console.ReadLine());
+                        cPlayers = CheckNumbers.Check(Console.ReadLine());
                     }
-                    while (input1 > MAXPLAYERS - input || input1 + input < 2);
+                    while (cPlayers > MAXPLAYERS - hPlayers || cPlayers + hPlayers < 2);
 
 
                 }
@@ -184,12 +184,12 @@ namespace ConsoleApplication2
 
             
 
-            Console.WriteLine("Liczba graczy - {0}, Liczba graczy komputera - {1}", input, input1);
+            Console.WriteLine("Liczba graczy - {0}, Liczba graczy komputera - {1}", hPlayers, cPlayers);
 
 
             Dictionary<string, int> playerDictionary = new Dictionary<string, int>();
-            playerDictionary["hPlayers"] = input;
-            playerDictionary["cPlayers"] = input1;
+            playerDictionary["hPlayers"] = hPlayers;
+            playerDictionary["cPlayers"] = cPlayers;
 
             return playerDictionary;
         }
